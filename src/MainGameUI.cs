@@ -174,7 +174,7 @@ public class MainGameUI : MonoBehaviour
 
     public void SubmitHS()
     {
-
+        c_lb.AddScore(input.text, c_manager.score);
     }
 
     //Assistir video recompensa
