@@ -488,10 +488,8 @@ namespace UnityEngine
                 }
             touching = overlaps;
             foreach (var (a, b) in begun)
-            {
-                if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) SendAll(a.gameObject, "OnTriggerEnter2D", b);
-                if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) SendAll(b.gameObject, "OnTriggerEnter2D", a);
-            }
+                foreach (var (self, other) in new[] { (a, b), (b, a) })
+                    if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) SendAll(self.gameObject, "OnTriggerEnter2D", other);
         }
     }
 }
