@@ -29,10 +29,11 @@ public class ImageManager : MonoBehaviour
         {
 
             Destroy(gameObject);
+            return;
 
         }
 
-        // Runs for duplicates too, so a destroyed copy still subscribes its handler.
+        // Only the surviving copy subscribes its handler.
         SceneManager.sceneLoaded += OnSceneLoaded;
     }
 

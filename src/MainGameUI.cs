@@ -210,14 +210,8 @@ public class MainGameUI : MonoBehaviour
     public void UnpauseMusic()
     {
         AudioSource Track = GameObject.Find("TrackPlayer").GetComponent<AudioSource>();
-        // Spins until the track reports playing; an AudioSource with no clip or disabled would
-        // never exit.
-        do
-        {
-
-            Track.UnPause();
-
-        } while (Track.isPlaying == false);
+        // Resumes a paused track once; one that is stopped or has no clip stays silent.
+        Track.UnPause();
     }
 
     #endregion

@@ -140,10 +140,11 @@ public class Swipe : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the gesture; a pending DragTimer sees isToutching false and will not set dragging.
+    /// Ends the gesture and stops its pending DragTimer, so it can't turn the next touch into a drag.
     /// </summary>
     void Reset() //Zerar as variaveis
     {
+        StopAllCoroutines();
         startTouch = swipeDelta = Vector2.zero;
         isToutching = false;
         isDragging = false;

@@ -147,6 +147,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Host.Run(this, routine);
         public void StartCoroutine(string methodName) => Host.Run(this, (IEnumerator)Host.Send(this, methodName));
+        public void StopAllCoroutines() => Host.Stop(this);
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Host.now + time));
     }
 
@@ -467,9 +468,12 @@ namespace UnityEngine
         static bool Ready(Routine r) => r.it.Current is WaitForSeconds ? now >= r.until - 1e-6
             : !(r.it.Current is WaitUntil u) || u.predicate();
 
-        internal static void Stop(GameObject o)
+        internal static void Stop(GameObject o) => Stop(r => r.owner.gameObject == o);
+        internal static void Stop(MonoBehaviour b) => Stop(r => r.owner == b);
+
+        static void Stop(Func<Routine, bool> which)
         {
-            foreach (Routine r in routines.Where(r => r.owner.gameObject == o)) r.stopped = true;
+            foreach (Routine r in routines.Where(which)) r.stopped = true;
             routines.RemoveAll(r => r.stopped);
         }
 

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,6 +39,10 @@ public class MainGameTests : GameTest
         Assert.False(ui.pauseScreen.activeSelf);
         ui.UnpauseMusic();
         Assert.True(Playing("TrackPlayer"));
+        // A track that can't play (no clip) must not hang the frame.
+        ui.PauseGame();
+        Named("TrackPlayer").GetComponent<AudioSource>().clip = null;
+        Assert.True(Task.Run(ui.UnpauseMusic).Wait(2000));
     }
 
     [Fact]
