@@ -17,7 +17,7 @@ public class Spawner : MonoBehaviour
 
 
     private List<GameObject> bouncerPool;
-    private List<GameObject> minerPool;
+    private List<GameObject> minePool;
     private List<GameObject> flyerPool;
     private List<GameObject> particlePool;
     private List<GameObject> missilePool;
@@ -49,7 +49,7 @@ public class Spawner : MonoBehaviour
         // A estruturação de listas do tipo "List" necessita que especifiquemos o tipo
         // de dados que essa lista irá armazenar. 
         bouncerPool = new List<GameObject>();
-        minerPool = new List<GameObject>();
+        minePool = new List<GameObject>();
         flyerPool = new List<GameObject>();
         particlePool = new List<GameObject>();
         missilePool = new List<GameObject>();
@@ -230,7 +230,7 @@ public class Spawner : MonoBehaviour
         //               Ao nome da lista, chame Add( UMA NOVA VAR DO TIPO GAMEOBJECT )
         //                          Se não tiver na lista, ele insere
         //                          aux já foi declarado com o valor de clone do spawner
-        minerPool.Add(aux);
+        minePool.Add(aux);
         aux.transform.SetParent(GameObject.Find("Manager").transform);
     }
     void CreateFlyers()
@@ -334,13 +334,13 @@ public class Spawner : MonoBehaviour
 
         // Aqui usamos o comando for, para percorrer nossa lista criada
         // durante o CreateMines().
-        for (int i = 0; i < minerPool.Count; i++)
+        for (int i = 0; i < minePool.Count; i++)
         {
             // Se o modelo do inimigo estiver desabilitado na cena..
-            if (minerPool[i].activeInHierarchy == false)
+            if (minePool[i].activeInHierarchy == false)
             {
-                minerPool[i].transform.position = transform.position;
-                minerPool[i].SetActive(true);
+                minePool[i].transform.position = transform.position;
+                minePool[i].SetActive(true);
                 keepGoing = false;
                 break;
             }
