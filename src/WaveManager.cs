@@ -95,15 +95,14 @@ public class WaveManager : MonoBehaviour
     IEnumerator Spawn(SpawnBlueprint bp)
     {
         redlight = true;
-        int a;
-        for (a = 0; a < bp.grupos.Count; a++)
+        for (int a = 0; a < bp.grupos.Count; a++)
         {
             if (bp.grupos[a].randomSpawns)
             {
                 // A randomSpawns group spawns one agent at a single random point; otherwise every
                 // point gets one agent.
-                GameObject enemy = bp.grupos[a].pontos[Random.Range(0, bp.grupos[a].pontos.Count)];
-                bp.grupos[a].sourcePool.SpawnAgent(enemy.transform.position);
+                GameObject ponto = bp.grupos[a].pontos[Random.Range(0, bp.grupos[a].pontos.Count)];
+                bp.grupos[a].sourcePool.SpawnAgent(ponto.transform.position);
             }
             else
             {
