@@ -64,7 +64,7 @@ public class MainGameUI : MonoBehaviour
     void Update()
     {
         // Refreshed every frame from Manager state.
-        liveScoreTxt.text = string.Empty + c_manager.score + " x" + c_manager.scoreMulti;
+        liveScoreTxt.text = c_manager.score + " x" + c_manager.scoreMulti;
 
         if (endScoreTxt)
         endScoreTxt.text = "Score: " + c_manager.score;
